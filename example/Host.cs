@@ -21,8 +21,16 @@ public class Host
         Application.persistentDataPath = Path.GetFullPath(saveFolder) + Path.DirectorySeparatorChar;
         Scenes.Register();
         SceneManager.LoadScene(0);
-        Engine.RunFrame(frameTime);
-        Engine.RunFrame(frameTime);
+        Frame();
+    }
+
+    // One frame; after a scene load, one more, so that the new scene has started as the player sees it.
+    static void Frame()
+    {
+        if (Engine.RunFrame(frameTime))
+        {
+            Engine.RunFrame(frameTime);
+        }
     }
 
     /// <summary>
@@ -45,10 +53,11 @@ public class Host
         }
         if (words[0] == "wait")
         {
-            int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / frameTime);
-            for (int i = 0; i < frames && !Application.quitRequested; i++)
+            // Frames until that much time has passed, counted in float as the scripts count their timers.
+            float seconds = float.Parse(words[1], CultureInfo.InvariantCulture);
+            for (float passed = 0; passed < seconds && !Application.quitRequested; passed += frameTime)
             {
-                Engine.RunFrame(frameTime);
+                Frame();
             }
             return "";
         }
@@ -58,7 +67,7 @@ public class Host
         {
             answer = "nothing active is called " + words[1];
         }
-        else if (words[0] == "tap")
+        else if (words[0] == "tap" && Camera.main != null)
         {
             // The touch goes through Input.touches, to whatever script reads them.
             Vector2 point = Camera.main.WorldToScreenPoint(target.transform.position);
@@ -82,7 +91,7 @@ public class Host
         {
             answer = "can't " + line;
         }
-        Engine.RunFrame(frameTime);
+        Frame();
         Input.touches = new Touch[0];
         return answer;
     }
@@ -100,7 +109,6 @@ public class Host
             {
                 continue;
             }
-            screen.Append("\n" + gameObject.name);
             Text text = gameObject.GetComponent<Text>();
             Button button = gameObject.GetComponent<Button>();
             InputField field = gameObject.GetComponent<InputField>();
@@ -108,15 +116,18 @@ public class Host
             Image image = gameObject.GetComponent<Image>();
             AudioSource source = gameObject.GetComponent<AudioSource>();
             Animator animator = gameObject.GetComponent<Animator>();
-            screen.Append(text != null ? $" \"{text.text}\"" : "");
-            screen.Append(button != null ? (button.interactable ? " [button]" : " [button, off]") : "");
-            screen.Append(field != null ? $" [field \"{field.text}\"]" : "");
-            screen.Append(sprite != null ? $" sprite {sprite.sprite?.name} colour {sprite.color}" : "");
-            screen.Append(image != null ? $" colour {image.color}" : "");
-            screen.Append(source != null ? $" {source.clip?.name} {(source.isPlaying ? "playing" : "stopped")} volume {source.volume}" : "");
-            screen.Append(animator != null ? $" animation {animator}" : "");
             Vector3 scale = gameObject.transform.localScale;
-            screen.Append(scale.x != 1 || scale.y != 1 ? $" scale {scale}" : "");
+            string shown = (text != null ? $" \"{text.text}\"" : "")
+                + (button != null ? (button.interactable ? " [button]" : " [button, off]") : "")
+                + (field != null ? $" [field \"{field.text}\"]" : "")
+                + (gameObject.GetComponent<Collider2D>() != null ? " [collider]" : "")
+                + (sprite != null ? $" sprite {sprite.sprite?.name} colour {sprite.color}" : "")
+                + (image != null ? $" colour {image.color}" : "")
+                + (source != null && source.isPlaying ? $" {source.clip.name} playing, volume {source.volume}" : "")
+                + (animator != null ? $" animation {animator}" : "")
+                + (scale.x != 1 || scale.y != 1 ? $" scale {scale}" : "");
+            // Objects with nothing to show, such as silent sound sources, are left out.
+            screen.Append(shown != "" ? "\n" + gameObject.name + shown : "");
         }
         return screen.ToString();
     }

@@ -13,6 +13,7 @@ public static class Scenes
     public static void Register()
     {
         Engine.sceneBuilders[0] = Menu;
+        Engine.sceneBuilders[1] = Fight;
     }
 
     static void Menu()
@@ -85,6 +86,110 @@ public static class Scenes
         ButtonFor("Reset", null, () => menu.ResetFighter(resetPanel));
         ButtonFor("Privacy", null, menu.ViewPrivacyPolicy);
         ButtonFor("Quit", null, menu.QuitGame);
+    }
+
+    static void Fight()
+    {
+        // The fight tracker comes first, so a tap in the frame the countdown ends already counts.
+        FightTrackerScript tracker = new GameObject("FightTracker").AddComponent<FightTrackerScript>();
+        GameObject camera = new GameObject("Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<TouchControls>();
+        Node("LeftDodgeNode", -2, -3).AddComponent<DodgeNodeScript>().left = true;
+        Node("RightDodgeNode", 2, -3).AddComponent<DodgeNodeScript>();
+        Node("PunchNode", 0, 1).AddComponent<PunchNodeScript>();
+        GameObject idleNode = new GameObject("IdleNode");
+        idleNode.tag = "IdleNode";
+        idleNode.transform.position = new Vector3(0, -3);
+
+        GameObject player = new GameObject("Player");
+        GameObject enemy = new GameObject("Opponent");
+        enemy.transform.position = new Vector3(0, 3);
+        Collider2D leftGlove = Glove("LeftGlove", player, -0.5f);
+        Collider2D rightGlove = Glove("RightGlove", player, 0.5f);
+        Collider2D enemyGlove = Glove("EnemyGlove", enemy, 0);
+
+        // Halfway through a punch clip the glove reaches the other fighter's trigger.
+        player.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("PlayerIdle")
+            .State("PunchLeft", "PlayerPunchLeft").State("PunchRight", "PlayerPunchRight")
+            .State("DodgeLeft", "PlayerDodgeLeft").State("DodgeRight", "PlayerDodgeRight")
+            .State("TakeDamage", "PlayerTakeDamage")
+            .Event("PlayerPunchLeft", 0.5f, () => enemy.SendMessage("OnTriggerEnter2D", leftGlove))
+            .Event("PlayerPunchRight", 0.5f, () => enemy.SendMessage("OnTriggerEnter2D", rightGlove));
+        enemy.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("EnemyIdle")
+            .State("PunchLeft", "EnemyPunchLeft").State("PunchRight", "EnemyPunchRight")
+            .State("TakeDamage", "EnemyTakeDamage")
+            .Event("EnemyPunchLeft", 0.5f, () => player.SendMessage("OnTriggerEnter2D", enemyGlove))
+            .Event("EnemyPunchRight", 0.5f, () => player.SendMessage("OnTriggerEnter2D", enemyGlove));
+
+        PlayerMovementScript fighter = player.AddComponent<PlayerMovementScript>();
+        Set(fighter, "outfitSpriteRend", SpriteFor("Outfit", player, 0.5f));
+        Set(fighter, "bodySpriteRend", SpriteFor("PlayerBody", player, 0.5f));
+        Set(fighter, "outfitDodgeSprite", new Sprite("OutfitDodge"));
+        Set(fighter, "bodyDodgeSprite", new Sprite("PlayerBodyDodge"));
+        fighter.blockedObj = Label("Blocked", "Blocked!", player);
+        fighter.blockedObj.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("New State").State("Block", "Blocked");
+        fighter.playerHP = new List<GameObject> { Label("HP1", "+", player), Label("HP2", "+", player), Label("HP3", "+", player) };
+        fighter.punchHitSource = Source("PlayerHitSFX", "PunchHit", player);
+        fighter.blockedSFX = Source("BlockedSFX", "Blocked", player);
+        fighter.dodgeSource = Source("DodgeSFX", "Dodge", player);
+
+        SpriteRenderer head = SpriteFor("OpponentHead", enemy, 1);
+        head.gameObject.AddComponent<RandomizeHead>().heads = new List<Sprite> { new Sprite("Head0"), new Sprite("Head1"), new Sprite("Head2") };
+        head.gameObject.AddComponent<RandomizeColourScript>().colours = new List<Color>();
+        BaseEnemyControlScript opponent = enemy.AddComponent<BaseEnemyControlScript>();
+        opponent.punchHitSource = Source("OpponentHitSFX", "PunchHit", enemy);
+        opponent.blockHitSource = Source("OpponentBlockSFX", "Block", enemy);
+        new GameObject("EnemyHealth").tag = "EnemyHealth";
+
+        tracker.player = player;
+        tracker.enemy = enemy;
+        tracker.fightStartSFX = Source("FightStartSFX", "Bell", null);
+        tracker.fightStartPanel = Label("FightStartPanel", "Get ready...", null);
+
+        // The menu script serves the pause panel and the way back.
+        MainMenuScript menu = new GameObject("MainMenu").AddComponent<MainMenuScript>();
+        menu.bgmSource = Source("BGM", "FightMusic", null);
+        menu.bgmSource.Play();
+        menu.sfxSource = Source("SFX", "Click", null);
+        menu.optionsPanel = Panel("PausePanel", "Paused");
+        ButtonFor("Resume", menu.optionsPanel, menu.OptionsPanel);
+        ButtonFor("PauseMenu", menu.optionsPanel, menu.BackToMenu);
+        ButtonFor("Pause", null, menu.OptionsPanel);
+        tracker.victoryPanel = Label("VictoryPanel", "Victory!", null);
+        ButtonFor("VictoryMenu", tracker.victoryPanel, menu.BackToMenu);
+        tracker.defeatPanel = Label("DefeatPanel", "Defeat", null);
+        ButtonFor("DefeatMenu", tracker.defeatPanel, menu.BackToMenu);
+    }
+
+    // A tap target: tagged with its name, with a circle collider.
+    static GameObject Node(string name, float x, float y)
+    {
+        GameObject node = new GameObject(name);
+        node.tag = name;
+        node.transform.position = new Vector3(x, y);
+        node.AddComponent<CircleCollider2D>().radius = 1f;
+        return node;
+    }
+
+    static Collider2D Glove(string tag, GameObject fighter, float x)
+    {
+        GameObject glove = Child(tag, fighter);
+        glove.tag = tag;
+        glove.transform.position = new Vector3(fighter.transform.position.x + x, fighter.transform.position.y + 0.5f);
+        CircleCollider2D collider = glove.AddComponent<CircleCollider2D>();
+        collider.radius = 0.2f;
+        return collider;
+    }
+
+    static SpriteRenderer SpriteFor(string name, GameObject parent, float scale)
+    {
+        GameObject gameObject = Child(name, parent);
+        gameObject.transform.localScale = new Vector3(scale, scale, 1);
+        SpriteRenderer sprite = gameObject.AddComponent<SpriteRenderer>();
+        sprite.sprite = new Sprite(name);
+        return sprite;
     }
 
     static GameObject Child(string name, GameObject parent)

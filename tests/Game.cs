@@ -23,7 +23,7 @@ static class Game
         return GameObject.Find(name) != null;
     }
 
-    public static T Get<T>(string name)
+    public static T Get<T>(string name) where T : Component
     {
         return GameObject.Find(name).GetComponent<T>();
     }

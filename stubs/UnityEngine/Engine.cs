@@ -16,9 +16,10 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Start once before a script's first Update, then Update to every script of every
-        /// active object, then the animators, then any scene load asked for during the frame.
+        /// active object, then the animators, then any scene load asked for during the frame. Returns
+        /// whether it loaded a scene.
         /// </summary>
-        public static void RunFrame(float frameTime)
+        public static bool RunFrame(float frameTime)
         {
             Time.deltaTime = frameTime * Time.timeScale;
             foreach (GameObject gameObject in objects.ToArray())
@@ -62,7 +63,9 @@ namespace UnityEngine
                     }
                 }
                 sceneBuilders[buildIndex]();
+                return true;
             }
+            return false;
         }
 
         /// <summary>
