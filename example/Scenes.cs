@@ -14,6 +14,7 @@ public static class Scenes
     {
         Engine.sceneBuilders[0] = Menu;
         Engine.sceneBuilders[1] = Fight;
+        Engine.sceneBuilders[2] = Training;
     }
 
     static void Menu()
@@ -161,6 +162,28 @@ public static class Scenes
         ButtonFor("VictoryMenu", tracker.victoryPanel, menu.BackToMenu);
         tracker.defeatPanel = Label("DefeatPanel", "Defeat", null);
         ButtonFor("DefeatMenu", tracker.defeatPanel, menu.BackToMenu);
+    }
+
+    static void Training()
+    {
+        TrainingModeScript training = new GameObject("TrainingMode").AddComponent<TrainingModeScript>();
+        training.sfxSource = Source("TrainingSFX", "BagHit", null);
+        training.skillSelectPanel = Label("SkillSelectPanel", "Pick a stat to train", null);
+        ButtonFor("Power", training.skillSelectPanel, () => training.SetTraining(0));
+        ButtonFor("Defense", training.skillSelectPanel, () => training.SetTraining(1));
+        ButtonFor("Speed", training.skillSelectPanel, () => training.SetTraining(2));
+        training.punchinBag = ButtonFor("PunchBag", null, training.Train).gameObject.AddComponent<Image>();
+        training.timerDisplay = Label("Timer", "", Child("TimerPanel", null)).GetComponent<Text>();
+        training.summaryPanel = Label("SummaryPanel", "Training done", null);
+        training.numPunches = Label("NumPunches", "", training.summaryPanel).GetComponent<Text>();
+        training.statRaisedSummary = Label("StatRaised", "", training.summaryPanel).GetComponent<Text>();
+        training.availablitlityPanel = Label("AvailabilityPanel", "Training is available again after a fight", null);
+        training.tutorialPanel = Panel("TutorialPanel", "Pick a stat, wait for Go, then click the bag as fast as you can for 5 s");
+        ButtonFor("Tutorial", null, training.Tutorial);
+
+        // The menu script serves the way back.
+        MainMenuScript menu = new GameObject("MainMenu").AddComponent<MainMenuScript>();
+        ButtonFor("Back", null, menu.BackToMenu);
     }
 
     // A tap target: tagged with its name, with a circle collider.

@@ -55,7 +55,7 @@ public class FightTests
         FighterProfile saved = Game.Saved();
         Assert.Equal((1, 0), (saved.numFightsFought, saved.numFightsWon));
         host.Do("click DefeatMenu");
-        Assert.True(Game.Shown("StartFight") || Game.Shown("Fight"));
+        Assert.True(Game.Shown("Customise"));
     }
 
     [Fact]

@@ -145,4 +145,28 @@ public class MenuTests
         Game.Start();
         Assert.Equal((1080, 1920, true), (Screen.width, Screen.height, Screen.fullScreen));
     }
+
+    // Job 10: the fight and training scenes load, and the way back loads the menu with time running and
+    // still one tracker.
+    [Fact]
+    public void ScenesLoadAndTheWayBackRestartsTime()
+    {
+        Host host = Game.Start();
+        GameTrackerScript tracker = GameTrackerScript.gcInstance;
+        host.Do("click Fight");
+        host.Do("click StartFight");
+        Assert.True(Game.Shown("FightStartPanel"));
+        host.Do("click Pause");
+        Assert.Equal(0f, Time.timeScale);
+        host.Do("click PauseMenu");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Game.Shown("Customise"));
+
+        host.Do("click Training");
+        Assert.True(Game.Shown("SkillSelectPanel"));
+        host.Do("click Back");
+        Assert.True(Game.Shown("Customise"));
+        Assert.Same(tracker, GameTrackerScript.gcInstance);
+        Assert.Single(Engine.objects, o => o.GetComponent<GameTrackerScript>() != null);
+    }
 }
