@@ -13,6 +13,8 @@ public class Host
 {
     public const float frameTime = 1f / 60;
 
+    const string usage = "usage: tap NAME, click NAME, type NAME TEXT, wait SECONDS, show";
+
     public Host(string saveFolder)
     {
         Engine.Reset();
@@ -49,12 +51,15 @@ public class Host
         }
         if (words.Length < 2 || (words[0] == "type" && words.Length < 3))
         {
-            return "usage: tap NAME, click NAME, type NAME TEXT, wait SECONDS, show";
+            return usage;
         }
         if (words[0] == "wait")
         {
+            if (!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+            {
+                return usage;
+            }
             // Frames until that much time has passed, counted in float as the scripts count their timers.
-            float seconds = float.Parse(words[1], CultureInfo.InvariantCulture);
             for (float passed = 0; passed < seconds && !Application.quitRequested; passed += frameTime)
             {
                 Frame();

@@ -20,12 +20,7 @@ namespace UnityEngine
             {
                 gameObject.Propagate("OnDisable");
             }
-            gameObject.destroyed = true;
-            Engine.objects.Remove(gameObject);
-            foreach (Transform child in gameObject.transform.children.ToArray())
-            {
-                Destroy(child.gameObject);
-            }
+            gameObject.Remove();
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -46,7 +41,6 @@ namespace UnityEngine
         public string tag
         {
             get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public T GetComponent<T>()
@@ -196,6 +190,17 @@ namespace UnityEngine
                 {
                     script.Send(message, args);
                 }
+            }
+        }
+
+        // Takes the object and its children out of the scene.
+        internal void Remove()
+        {
+            destroyed = true;
+            Engine.objects.Remove(this);
+            foreach (Transform child in transform.children)
+            {
+                child.gameObject.Remove();
             }
         }
 
