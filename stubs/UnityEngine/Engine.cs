@@ -22,25 +22,19 @@ namespace UnityEngine
         public static bool RunFrame(float frameTime)
         {
             Time.deltaTime = frameTime * Time.timeScale;
-            foreach (GameObject gameObject in objects.ToArray())
+            foreach (MonoBehaviour script in ActiveScripts())
             {
-                foreach (Component component in gameObject.components.ToArray())
+                if (!script.started)
                 {
-                    if (component is MonoBehaviour script && !script.started && gameObject.activeInHierarchy && !gameObject.destroyed)
-                    {
-                        script.started = true;
-                        script.Send("Start", new object[0]);
-                    }
+                    script.started = true;
+                    script.Send("Start", new object[0]);
                 }
             }
-            foreach (GameObject gameObject in objects.ToArray())
+            foreach (MonoBehaviour script in ActiveScripts())
             {
-                foreach (Component component in gameObject.components.ToArray())
+                if (script.started)
                 {
-                    if (component is MonoBehaviour script && script.started && gameObject.activeInHierarchy && !gameObject.destroyed)
-                    {
-                        script.Send("Update", new object[0]);
-                    }
+                    script.Send("Update", new object[0]);
                 }
             }
             foreach (GameObject gameObject in objects.ToArray())
@@ -66,6 +60,21 @@ namespace UnityEngine
                 return true;
             }
             return false;
+        }
+
+        // The scripts of active objects, each checked as it is reached, since a script may change the scene.
+        static IEnumerable<MonoBehaviour> ActiveScripts()
+        {
+            foreach (GameObject gameObject in objects.ToArray())
+            {
+                foreach (Component component in gameObject.components.ToArray())
+                {
+                    if (component is MonoBehaviour script && gameObject.activeInHierarchy && !gameObject.destroyed)
+                    {
+                        yield return script;
+                    }
+                }
+            }
         }
 
         /// <summary>
