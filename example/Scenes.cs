@@ -41,7 +41,7 @@ public static class Scenes
         GameObject head = new GameObject("Head");
         head.AddComponent<SpriteRenderer>();
         HeadSyncScript headSync = head.AddComponent<HeadSyncScript>();
-        headSync.heads = new List<Sprite> { new Sprite("Head0"), new Sprite("Head1"), new Sprite("Head2") };
+        headSync.heads = Heads();
         headSync.sfxSource = menu.sfxSource;
         GameObject body = new GameObject("Body");
         body.AddComponent<SpriteRenderer>().sprite = new Sprite("Body");
@@ -70,9 +70,7 @@ public static class Scenes
         Set(stats, "powerDisplay", Label("StatsPower", "", statsPanel).GetComponent<Text>());
         Set(stats, "defenseDisplay", Label("StatsDefense", "", statsPanel).GetComponent<Text>());
         Set(stats, "speedDisplay", Label("StatsSpeed", "", statsPanel).GetComponent<Text>());
-        GameObject nameField = new GameObject("NameField");
-        nameField.transform.parent = statsPanel.transform;
-        InputField editField = nameField.AddComponent<InputField>();
+        InputField editField = Child("NameField", statsPanel).AddComponent<InputField>();
         editField.onValueChanged.AddListener(text => stats.NameEdited());
         editField.onEndEdit.AddListener(text => stats.SetName());
         Set(stats, "editField", editField);
@@ -137,7 +135,7 @@ public static class Scenes
         fighter.dodgeSource = Source("DodgeSFX", "Dodge", player);
 
         SpriteRenderer head = SpriteFor("OpponentHead", enemy, 1);
-        head.gameObject.AddComponent<RandomizeHead>().heads = new List<Sprite> { new Sprite("Head0"), new Sprite("Head1"), new Sprite("Head2") };
+        head.gameObject.AddComponent<RandomizeHead>().heads = Heads();
         head.gameObject.AddComponent<RandomizeColourScript>().colours = new List<Color>();
         BaseEnemyControlScript opponent = enemy.AddComponent<BaseEnemyControlScript>();
         opponent.punchHitSource = Source("OpponentHitSFX", "PunchHit", enemy);
@@ -184,6 +182,12 @@ public static class Scenes
         // The menu script serves the way back.
         MainMenuScript menu = new GameObject("MainMenu").AddComponent<MainMenuScript>();
         ButtonFor("Back", null, menu.BackToMenu);
+    }
+
+    // The same blank head sprites serve the fighter and the opponent.
+    static List<Sprite> Heads()
+    {
+        return new List<Sprite> { new Sprite("Head0"), new Sprite("Head1"), new Sprite("Head2") };
     }
 
     // A tap target: tagged with its name, with a circle collider.

@@ -27,6 +27,14 @@ public class FightTests
         return InState("Opponent", "EnemyPunchLeft") || InState("Opponent", "EnemyPunchRight");
     }
 
+    static void WaitForOpponentPunch(Host host)
+    {
+        for (int frame = 0; frame < 6000 && !OpponentPunching(); frame++)
+        {
+            host.Do("wait 0.01");
+        }
+    }
+
     // Job 7: a fight won by punching and dodging is counted once, unlocks training and is saved.
     [Fact]
     public void FightWonByTapsIsCountedOnceAndSaved()
@@ -81,10 +89,7 @@ public class FightTests
     {
         Host host = StartFight(1);
         host.Do("wait 3");
-        for (int frame = 0; frame < 6000 && !OpponentPunching(); frame++)
-        {
-            host.Do("wait 0.01");
-        }
+        WaitForOpponentPunch(host);
         host.Do("tap LeftDodgeNode");
         Assert.Equal("OutfitDodge", Game.Get<SpriteRenderer>("Outfit").sprite.name);
         Assert.Equal(new Vector3(-0.8f, 0.75f, 1), GameObject.Find("PlayerBody").transform.localScale);
@@ -95,10 +100,7 @@ public class FightTests
         Assert.Equal(new Vector3(0.5f, 0.5f, 1), GameObject.Find("Outfit").transform.localScale);
         Assert.Equal(GameObject.Find("IdleNode").transform.position, GameObject.Find("Player").transform.position);
 
-        for (int frame = 0; frame < 6000 && !OpponentPunching(); frame++)
-        {
-            host.Do("wait 0.01");
-        }
+        WaitForOpponentPunch(host);
         host.Do("wait 1");
         Assert.False(Game.Shown("HP1"));
         Assert.True(Game.Shown("HP2") && Game.Shown("HP3"));
