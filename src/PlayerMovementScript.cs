@@ -17,6 +17,7 @@ public class PlayerMovementScript : MonoBehaviour
     }
 
     private bool punchLeft;
+    private bool dodgeClipStarted;
 
     private GameObject leftDodgeNode;
     private GameObject rightDodgeNode;
@@ -136,9 +137,14 @@ public class PlayerMovementScript : MonoBehaviour
             case FighterState.Dodge:
                 // A dodge ends at 95% of either dodge clip, not at 100%. At that point the
                 // position, base sprites and base scale are restored before the fighter returns to
-                // Idle.
-                if (playerAnim.GetCurrentAnimatorStateInfo(0).IsName("PlayerDodgeRight") && playerAnim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f
-                    || (playerAnim.GetCurrentAnimatorStateInfo(0).IsName("PlayerDodgeLeft") && playerAnim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f))
+                // Idle. Until the new clip reads under 95%, the last dodge's clip may still be
+                // playing, and its normalizedTime must not end this dodge.
+                if (playerAnim.GetCurrentAnimatorStateInfo(0).normalizedTime < 0.95f)
+                {
+                    dodgeClipStarted = true;
+                }
+                if (dodgeClipStarted && (playerAnim.GetCurrentAnimatorStateInfo(0).IsName("PlayerDodgeRight") && playerAnim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f
+                    || (playerAnim.GetCurrentAnimatorStateInfo(0).IsName("PlayerDodgeLeft") && playerAnim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f)))
                 {
                     gameObject.transform.position = idleNode.transform.position;
                     outfitSpriteRend.sprite = outfitBaseSprite;
@@ -233,6 +239,7 @@ public class PlayerMovementScript : MonoBehaviour
             bodySpriteRend.gameObject.transform.localScale = leftDodgeScale;
 
             playerAnim.SetTrigger("DodgeLeft");
+            dodgeClipStarted = false;
             
             fighterState = FighterState.Dodge;
             dodgeSource.PlayOneShot(dodgeSource.clip);
@@ -250,6 +257,7 @@ public class PlayerMovementScript : MonoBehaviour
             bodySpriteRend.gameObject.transform.localScale = rightDodgeScale;
 
             playerAnim.SetTrigger("DodgeRight");
+            dodgeClipStarted = false;
 
             fighterState = FighterState.Dodge;
             dodgeSource.PlayOneShot(dodgeSource.clip);

@@ -100,6 +100,14 @@ public class FightTests
         Assert.Equal(new Vector3(0.5f, 0.5f, 1), GameObject.Find("Outfit").transform.localScale);
         Assert.Equal(GameObject.Find("IdleNode").transform.position, GameObject.Find("Player").transform.position);
 
+        // The same dodge again, tapped as the last one's clip ends, plays with the dodge sprite.
+        host.Do("tap LeftDodgeNode");
+        host.Do("wait 0.96");
+        Assert.True(InState("Player", "PlayerDodgeLeft"));
+        host.Do("tap LeftDodgeNode");
+        host.Do("wait 0.1");
+        Assert.Equal("OutfitDodge", Game.Get<SpriteRenderer>("Outfit").sprite.name);
+
         WaitForOpponentPunch(host);
         host.Do("wait 1");
         Assert.False(Game.Shown("HP1"));

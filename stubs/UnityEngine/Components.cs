@@ -124,6 +124,7 @@ namespace UnityEngine
     public class Animator : Component
     {
         private string state;
+        private string nextState;
         private float time;
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
@@ -136,15 +137,10 @@ namespace UnityEngine
             get { return state ?? runtimeAnimatorController.defaultState; }
         }
 
-        // A trigger enters its state at once, from any state.
+        // A trigger enters its state, from any state, at the animator's next update, after the scripts' Update.
         public void SetTrigger(string name)
         {
-            string next = runtimeAnimatorController.StateFor(name);
-            if (next != null)
-            {
-                state = next;
-                time = 0f;
-            }
+            nextState = runtimeAnimatorController.StateFor(name) ?? nextState;
         }
 
         public void SetBool(string name, bool value)
@@ -160,6 +156,12 @@ namespace UnityEngine
         // Runs the clip for one frame; at its end the animator is back in its default state.
         internal void Advance(float deltaTime)
         {
+            if (nextState != null)
+            {
+                state = nextState;
+                nextState = null;
+                time = 0f;
+            }
             float from = time;
             time += deltaTime * speed;
             runtimeAnimatorController.Fire(currentState, from, time);
