@@ -20,7 +20,7 @@ public class Host
         Engine.Reset();
         GameTrackerScript.gcInstance = null;
         Directory.CreateDirectory(saveFolder);
-        Application.persistentDataPath = Path.GetFullPath(saveFolder) + Path.DirectorySeparatorChar;
+        Application.persistentDataPath = Path.GetFullPath(saveFolder);
         Scenes.Register();
         SceneManager.LoadScene(0);
         Frame();

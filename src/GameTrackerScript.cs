@@ -31,9 +31,8 @@ public class GameTrackerScript : MonoBehaviour
 
     private void Start()
     {
-        // No separator is added, so the file name is appended straight to the persistent data path
-        // string.
-        fileName = Application.persistentDataPath + "PlayerSave.xml";
+        // The save file lies inside the persistent data folder.
+        fileName = Path.Combine(Application.persistentDataPath, "PlayerSave.xml");
 
         // A first run writes a default profile so the Load below always has a file to open.
         if (!File.Exists(fileName))

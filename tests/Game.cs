@@ -12,7 +12,7 @@ static class Game
 
     public static FighterProfile Saved()
     {
-        using (Stream stream = File.OpenRead(Application.persistentDataPath + "PlayerSave.xml"))
+        using (Stream stream = File.OpenRead(Path.Combine(Application.persistentDataPath, "PlayerSave.xml")))
         {
             return (FighterProfile)new XmlSerializer(typeof(FighterProfile)).Deserialize(stream);
         }

@@ -10,7 +10,7 @@ public class ProfileTests
     [Fact]
     public void FirstRunWritesDefaultsLaterRunsLoadThemAndOneTrackerStays()
     {
-        string folder = Directory.CreateTempSubdirectory().FullName + "/";
+        string folder = Directory.CreateTempSubdirectory().FullName;
         Engine.Reset();
         GameTrackerScript.gcInstance = null;
         Application.persistentDataPath = folder;
@@ -18,7 +18,7 @@ public class ProfileTests
         GameObject first = new GameObject("GameTracker");
         first.AddComponent<GameTrackerScript>();
         Engine.RunFrame(1f / 60);
-        Assert.Contains("<fighterName>Joe</fighterName>", File.ReadAllText(folder + "PlayerSave.xml"));
+        Assert.Contains("<fighterName>Joe</fighterName>", File.ReadAllText(Path.Combine(folder, "PlayerSave.xml")));
 
         GameTrackerScript.playerFighter.fighterName = "Ann";
         GameTrackerScript.playerFighter.numFightsWon = 7;
