@@ -57,14 +57,14 @@ public class GameTrackerScript : MonoBehaviour
     // Opens the XML file and sets the player fighter stats
     public void Load()
     {
-        Stream stream = File.Open(fileName, FileMode.Open);
+        using Stream stream = File.Open(fileName, FileMode.Open);
         XmlSerializer xmlSerializer = new XmlSerializer(typeof(FighterProfile));
         XmlReaderSettings readerSettings = new XmlReaderSettings();
         // DTDs are ignored and no resolver is set, so the save file cannot pull in external
         // content when read.
         readerSettings.DtdProcessing = DtdProcessing.Ignore;
         readerSettings.XmlResolver = null;
-        XmlReader reader = XmlReader.Create(stream, readerSettings);
+        using XmlReader reader = XmlReader.Create(stream, readerSettings);
         playerFighter = xmlSerializer.Deserialize(reader) as FighterProfile;
         reader.Close();
         stream.Close();
