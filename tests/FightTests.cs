@@ -35,7 +35,7 @@ public class FightTests
         }
     }
 
-    // Job 7: a fight won by punching and dodging is counted once, unlocks training and is saved.
+    // A fight won by punching and dodging is counted once, unlocks training and is saved.
     [Fact]
     public void FightWonByTapsIsCountedOnceAndSaved()
     {
@@ -52,7 +52,7 @@ public class FightTests
         Assert.Equal(0f, GameObject.Find("EnemyHealth").transform.localScale.x);
     }
 
-    // Job 7: left alone, the fighter loses to the opponent's punches; the loss is counted once, and the
+    // Left alone, the fighter loses to the opponent's punches; the loss is counted once, and the
     // panel's button goes back to the menu.
     [Fact]
     public void FightLostToPunchesIsCountedOnceAndSaved()
@@ -159,7 +159,6 @@ public class FightTests
         return before - bar.localScale.x;
     }
 
-    // Job 8.
     [Fact]
     public void OpponentHeadAndColourAreRandom()
     {

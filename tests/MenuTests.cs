@@ -6,7 +6,7 @@ using Xunit;
 
 public class MenuTests
 {
-    // Job 2: the options panel pauses and mutes, panels open and close with a save, the fight panel,
+    // The options panel pauses and mutes, panels open and close with a save, the fight panel,
     // the privacy link, and Quit saves and ends.
     [Fact]
     public void MenuPanelsPauseSaveAndQuit()
@@ -60,7 +60,6 @@ public class MenuTests
         }
     }
 
-    // Job 3.
     [Fact]
     public void MusicTogglesOffAndOn()
     {
@@ -74,7 +73,6 @@ public class MenuTests
         Assert.True(Game.Shown("MusicOn") && !Game.Shown("MusicOff"));
     }
 
-    // Job 4.
     [Fact]
     public void ResetPutsTheDefaultsBackAndSaves()
     {
@@ -90,7 +88,7 @@ public class MenuTests
         Assert.True(saved.canTrain);
     }
 
-    // Job 5: head and colour cycle both ways and wrap, and closing the panel saves them.
+    // Head and colour cycle both ways and wrap, and closing the panel saves them.
     [Fact]
     public void CustomiseCyclesAndWrapsHeadAndColour()
     {
@@ -116,7 +114,7 @@ public class MenuTests
         Assert.Equal(1, Game.Saved().colourIndex);
     }
 
-    // Job 6: the stats show, and the name is kept only after it was changed.
+    // The stats show, and the name is kept only after it was changed.
     [Fact]
     public void StatsShowAndTheNameIsKeptOnlyAfterAChange()
     {
@@ -138,7 +136,6 @@ public class MenuTests
         Assert.Equal("Bob", Game.Saved().fighterName);
     }
 
-    // Job 11.
     [Fact]
     public void StartsInPortraitFullScreen()
     {
@@ -146,7 +143,7 @@ public class MenuTests
         Assert.Equal((1080, 1920, true), (Screen.width, Screen.height, Screen.fullScreen));
     }
 
-    // Job 10: the fight and training scenes load, and the way back loads the menu with time running and
+    // The fight and training scenes load, and the way back loads the menu with time running and
     // still one tracker.
     [Fact]
     public void ScenesLoadAndTheWayBackRestartsTime()

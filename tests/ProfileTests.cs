@@ -6,7 +6,7 @@ using Xunit;
 
 public class ProfileTests
 {
-    // Job 1: the profile is written on a first run, loaded on later runs, and one tracker lives on.
+    // The profile is written on a first run, loaded on later runs, and one tracker lives on.
     [Fact]
     public void FirstRunWritesDefaultsLaterRunsLoadThemAndOneTrackerStays()
     {

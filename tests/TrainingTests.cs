@@ -11,7 +11,7 @@ public class TrainingTests
         }
     }
 
-    // Job 9: clicks before the countdown ends don't count, then 5 s of clicks raise the stat by the rounded
+    // Clicks before the countdown ends don't count, then 5 s of clicks raise the stat by the rounded
     // boost; the summary shows, training locks and is saved, and a locked training shows its panel.
     [Fact]
     public void TrainingSessionRaisesThePickedStatAndLocksTraining()
