@@ -124,12 +124,10 @@ public class BaseEnemyControlScript : MonoBehaviour
                 EasyEnemyAIProcess();
                 break;
             case EnemyDifficulty.Medium:
-                // Medium difficulty runs HardEnemyAIProcess and Hard runs VeryHardEnemyAIProcess,
-                // so the names are one step above the difficulty.
-                HardEnemyAIProcess();
+                MediumEnemyAIProcess();
                 break;
             case EnemyDifficulty.Hard:
-                VeryHardEnemyAIProcess();
+                HardEnemyAIProcess();
                 break;
         }
 
@@ -287,7 +285,7 @@ public class BaseEnemyControlScript : MonoBehaviour
         }
     }
 
-    void HardEnemyAIProcess()
+    void MediumEnemyAIProcess()
     {
         switch (enemyState)
         {
@@ -330,7 +328,7 @@ public class BaseEnemyControlScript : MonoBehaviour
         }
     }
 
-    void VeryHardEnemyAIProcess()
+    void HardEnemyAIProcess()
     {
         switch (enemyState)
         {
