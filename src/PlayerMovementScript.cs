@@ -304,7 +304,7 @@ public class PlayerMovementScript : MonoBehaviour
     {
         bool done = false;
 
-        if (currentHp < 3)
+        if (currentHp < maxHp)
         {
             for (int i = 0; i < playerHP.Count; i++)
             {
